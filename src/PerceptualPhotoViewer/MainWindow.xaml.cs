@@ -32,9 +32,13 @@ namespace PerceptualPhotoViewer
         {
             try
             {
-                if (iCounter == -1 || iCounter == _filesLocation.Values.Count)
+                if (iCounter == -1)
                 {
                     iCounter = 0;
+                }
+                else if (iCounter >= _filesLocation.Values.Count - 1)
+                {
+                    iCounter = -1;
                 }
 
                 if (iCounter < _filesLocation.Values.Count)
