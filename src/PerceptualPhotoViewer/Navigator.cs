@@ -90,7 +90,8 @@ namespace PerceptualPhotoViewer
             if (sts >= pxcmStatus.PXCM_STATUS_NO_ERROR)
                 System.Console.WriteLine("node HAND_MIDDLE ({0},{1})", ndata.positionImage.x, ndata.positionImage.y);
 
-            return (nframes++ < 50000);
+            nframes++;
+            return true;
         }
         #endregion Overriden Methods
     }

@@ -23,6 +23,9 @@ namespace PerceptualPhotoViewer.Tests
             Run("LABEL_NAV_SWIPE_RIGHT\nLABEL_NAV_SWIPE_LEFT\nLABEL_POSE_THUMB_UP\nLABEL_POSE_THUMB_DOWN\n", gestures, new List<string>());
             Assert.Equal(new List<PXCMGesture.Gesture.Label> { PXCMGesture.Gesture.Label.LABEL_NAV_SWIPE_RIGHT, PXCMGesture.Gesture.Label.LABEL_NAV_SWIPE_LEFT,
                 PXCMGesture.Gesture.Label.LABEL_POSE_THUMB_UP, PXCMGesture.Gesture.Label.LABEL_POSE_THUMB_DOWN }, gestures);
+            gestures.Clear();
+            Run(new string('\n', 60000) + "LABEL_NAV_SWIPE_LEFT\n", gestures, new List<string>());
+            Assert.Equal(new List<PXCMGesture.Gesture.Label> { PXCMGesture.Gesture.Label.LABEL_NAV_SWIPE_LEFT }, gestures);
         }
 
         [Fact]
