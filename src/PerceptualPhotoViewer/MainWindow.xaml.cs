@@ -167,8 +167,7 @@ namespace PerceptualPhotoViewer
             bi.BeginInit();
             bi.UriSource = new Uri(path, UriKind.RelativeOrAbsolute);
             bi.EndInit();
-            System.Windows.Media.ImageSource ims = bi;
-            return ims;
+            return bi;
         }
 
         private void btnBack_Click(object sender, RoutedEventArgs e)
