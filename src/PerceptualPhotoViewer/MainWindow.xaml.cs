@@ -144,12 +144,12 @@ namespace PerceptualPhotoViewer
                     int i = iCounter;
                     _filesLocation.Add(i++ , fileToAdd);
                     
-                    var folders = Directory.GetFiles(Path.GetDirectoryName(fileToAdd)).Where(file => file.ToLower().EndsWith("jpeg") || file.ToLower().EndsWith("jpg")||file.ToLower().EndsWith("png")).ToList();
-                    foreach (var folder in folders)
+                    var imageFiles = Directory.GetFiles(Path.GetDirectoryName(fileToAdd)).Where(file => file.ToLower().EndsWith("jpeg") || file.ToLower().EndsWith("jpg")||file.ToLower().EndsWith("png")).ToList();
+                    foreach (var imageFile in imageFiles)
                     {
-                        if (!_filesLocation.ContainsValue(folder))
+                        if (!_filesLocation.ContainsValue(imageFile))
                         {
-                            _filesLocation.Add(i++, folder);
+                            _filesLocation.Add(i++, imageFile);
                         }
                     }
                     
